@@ -54,6 +54,7 @@ namespace DLogger
                     if (fs != null)
                     {
                         fs.Write(info, 0, info.Length);
+                        fs.Flush();
                     }
                 }
                 catch (Exception)
