@@ -16,7 +16,7 @@ namespace DLogger.Tests
         }
 
         [Fact]
-        public void LinesReachTheLogFileAndDebugOutputUntilClearLogDeletesIt()
+        public void LinesReachTheLogFileAndDebugOutputAndClearLogDeletesIt()
         {
             ILogger logger = LogManager.GetLogger();
             string id = Guid.NewGuid().ToString();
@@ -38,7 +38,8 @@ namespace DLogger.Tests
             logger.ClearLog();
             Assert.False(File.Exists(file));
             logger.Info("after clear " + id);
-            Assert.False(File.Exists(file));
+            Assert.Matches(@"^\*\*\[[^\]]+\]\*\*\[INFO\]\*\*after clear " + id + "\r\n$", File.ReadAllText(file));
+            logger.ClearLog();
         }
 
         [Fact]

@@ -51,6 +51,8 @@ namespace DLogger
                 try
                 {
                     byte[] info = new UTF8Encoding(true).GetBytes(sb.ToString() +"\r\n");
+                    if (fs != null && !fs.CanWrite)
+                        fs = File.Create(fullPath);
                     if (fs != null)
                     {
                         fs.Write(info, 0, info.Length);
