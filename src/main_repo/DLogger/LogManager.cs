@@ -20,8 +20,8 @@ namespace DLogger
         {
             string filename = "debug_log_" + DateTime.Now.ToString() + ".dbg";
             filename = filename.Replace(':', '_').Replace('/', '_');
-            string currntPath = Directory.GetCurrentDirectory();
-            string logFolder = currntPath + System.IO.Path.DirectorySeparatorChar + "debug_logs";
+            string currentPath = Directory.GetCurrentDirectory();
+            string logFolder = currentPath + System.IO.Path.DirectorySeparatorChar + "debug_logs";
             fullPath = logFolder + Path.DirectorySeparatorChar + filename;
             try
             {
