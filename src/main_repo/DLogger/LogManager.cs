@@ -66,7 +66,7 @@ namespace DLogger
             }
             return true;
         }
-        private string GetFormatedString(string message, int warningType = (int)MESSAGE_TYPE.INFO)
+        private string GetFormattedString(string message, int warningType = (int)MESSAGE_TYPE.INFO)
         {
             StringBuilder sb = new StringBuilder();
             sb.Append(string.Format("**[{0}]**", DateTime.Now));
@@ -118,7 +118,7 @@ namespace DLogger
 
         public void Error(string message, Exception e)
         {
-            AppendLog(GetFormatedString(message, (int)MESSAGE_TYPE.ERROR), e);
+            AppendLog(GetFormattedString(message, (int)MESSAGE_TYPE.ERROR), e);
         }
 
         public void Info(string message)
@@ -130,7 +130,7 @@ namespace DLogger
 
         public void Info(string message, Exception e)
         {
-            AppendLog(GetFormatedString(message, (int)MESSAGE_TYPE.INFO),e);
+            AppendLog(GetFormattedString(message, (int)MESSAGE_TYPE.INFO),e);
         }
 
         public void Warning(string message)
@@ -140,7 +140,7 @@ namespace DLogger
 
         public void Warning(string message, Exception e)
         {
-            AppendLog(GetFormatedString(message, (int)MESSAGE_TYPE.WARNING),e);
+            AppendLog(GetFormattedString(message, (int)MESSAGE_TYPE.WARNING),e);
         }
 
         public int GetErrorCount()
