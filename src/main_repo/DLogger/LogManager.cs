@@ -66,12 +66,12 @@ namespace DLogger
             }
             return true;
         }
-        private string GetFormattedString(string message, int warningType = (int)MESSAGE_TYPE.INFO)
+        private string GetFormattedString(string message, int messageType = (int)MESSAGE_TYPE.INFO)
         {
             StringBuilder sb = new StringBuilder();
             sb.Append(string.Format("**[{0}]**", DateTime.Now));
 
-            switch ((MESSAGE_TYPE)warningType)
+            switch ((MESSAGE_TYPE)messageType)
             {
                 case MESSAGE_TYPE.ERROR:
                     sb.Append("[ERROR]");
